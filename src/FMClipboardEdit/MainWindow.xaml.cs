@@ -99,7 +99,7 @@ namespace FMClipboardEdit
                 // The 4-byte header holds the UTF-8 byte count of the text, in the machine's byte
                 // order. Set writes it the same way Get strips it.
                 byte[] w2 = BitConverter.GetBytes(w1.Length);
-                byte[] w3 = new byte[w1.Length + 5];
+                byte[] w3 = new byte[w1.Length + 4];
                 Array.Copy(w2, 0, w3, 0, 4);
                 Array.Copy(w1, 0, w3, 4, w1.Length);
 
