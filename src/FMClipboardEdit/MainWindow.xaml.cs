@@ -81,8 +81,7 @@ namespace FMClipboardEdit
                 while (i < w2.Length)
                     w2[i++] = w1[i + 3];
 
-                string s2 = System.Text.Encoding.UTF8.GetString(w2);
-                getPreview.Text = s2;
+                getPreview.Text = System.Text.Encoding.UTF8.GetString(w2);
 
             }
 
